@@ -519,7 +519,7 @@ public class GameMaster : MonoBehaviour
         }
     }
 
-    public class TodosLasHabilidades
+    public class TodasLasHabilidades
     {
         [XmlElement("textoDeHabilidad")]
         public string textoDeHabilidad;
