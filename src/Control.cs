@@ -34,7 +34,7 @@ public class Control : MonoBehaviour
     private float tiempoRestanteDeSalto;
     private int saltosTotales;
     [HideInInspector] public int saltosTotalesHermes;
-    private bool reiniciarSaltos;
+    private bool reiniciarSaltos = true;//el primer contacto con el suelo prepara los saltos
     [Range(0f, 0.3f)] [SerializeField] private float coyoteTimeTotal = 0.1f;
     private float coyoteTimeRestante;
     /// <summary>
