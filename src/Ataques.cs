@@ -72,8 +72,8 @@ public class Ataques : MonoBehaviour
             estadisticas.RestarAguante(costeHacha);
         }
         //zona de impacto al atcar agachado y de pie
-        Transform zonaImpacto = player.agachado ? zonaDeImpacto : zonaDeImpacto_agachado;
-        Transform zonaImpactoB = player.agachado ? zonaDeImpactoB : zonaDeImpacto_agachadoB;
+        Transform zonaImpacto = player.agachado ? zonaDeImpacto_agachado : zonaDeImpacto;
+        Transform zonaImpactoB = player.agachado ? zonaDeImpacto_agachadoB : zonaDeImpactoB;
 
         Collider2D[] hitEnemies = Physics2D.OverlapCircleAll(zonaImpacto.position, hitRadius, capaDeEnemigos);//se guardan los enemigos de la zona en el array
         Collider2D[] hitEnemiesB = Physics2D.OverlapCircleAll(zonaImpactoB.position, hitRadius, capaDeEnemigos);

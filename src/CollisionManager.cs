@@ -68,9 +68,9 @@ public class CollisionManager : MonoBehaviour
     {
         if (collision.gameObject.tag == "Municion")//si es la carcaj, añade municion al arco
         {
-            // Ammo is added without being clamped to carcajMax. For example, with 10 arrows the
-            // count goes to 16 when carcajMax is 12.
-            ataques.carcajActual += 6;
+            // Ammo stops at carcajMax. For example, with 10 arrows the count goes to 12 when
+            // carcajMax is 12.
+            ataques.carcajActual = Mathf.Min(ataques.carcajActual + 6, ataques.carcajMax);
             Destroy(collision.gameObject);
         }
         if (collision.gameObject.tag == "Enemy")//si no, si es un enemigo

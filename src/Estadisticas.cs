@@ -96,11 +96,11 @@ public class Estadisticas : MonoBehaviour
 
         yield return new WaitForSeconds(s);
 
-        // Adds indiceRegeneracion every 0.025 s; e.g. 1 per tick gives 40 per second. The loop
-        // checks after adding, so it can pass aguanteMax.
+        // Adds indiceRegeneracion every 0.025 s; e.g. 1 per tick gives 40 per second. The last
+        // tick stops at aguanteMax.
         do
         {
-            aguanteActual += indiceRegeneracion;
+            aguanteActual = Mathf.Min(aguanteActual + indiceRegeneracion, aguanteMax);
 
             yield return new WaitForSeconds(.025f);
 
@@ -136,7 +136,7 @@ public class Estadisticas : MonoBehaviour
             {
                 SoundManager.CrearSonido(sonidos[1], transform.position);
             }
-        } else if ((cubriendo && aguanteActual <= aguanteMinimo) || !cubriendo)
+        } else
         {
             SoundManager.CrearSonido(sonidos[2], transform.position);
             // Every landed hit removes exactly one health point, whatever the damage value.
