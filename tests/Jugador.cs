@@ -88,6 +88,13 @@ public class Jugador : Partida
         Assert.Equal(70f, De<Estadisticas>().aguanteActual);
         Pulsar(15);
         Assert.Equal(0f, Temblor);
+    }
+
+    [Fact]
+    public void RevivirEnemigosDevuelveLosMuertos()
+    {
+        Enemigo.ActualizarVida(100, false);
+        Assert.Null(GameObject.FindWithTag("Enemy"));
         De<Estadisticas>().RevivirEnemigos();
         Assert.Equal("Enemy", Enemigo.gameObject.tag);
         Assert.Equal(30, Enemigo.vidaActual);
