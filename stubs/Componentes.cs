@@ -64,13 +64,10 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying;
-        public void Play()
+        public void Play() => Motor.Evento("particulas " + gameObject.name);
+        public void Stop()
         {
-            isPlaying = true;
-            Motor.Evento("particulas " + gameObject.name);
         }
-        public void Stop() => isPlaying = false;
     }
 
     public class Sprite : Object

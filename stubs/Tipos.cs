@@ -64,10 +64,6 @@ namespace UnityEngine
             this.b = b;
             this.a = a;
         }
-        public static bool operator ==(Color c1, Color c2) => c1.Equals(c2);
-        public static bool operator !=(Color c1, Color c2) => !c1.Equals(c2);
-        public override bool Equals(object o) => o is Color c && c.r == r && c.g == g && c.b == b && c.a == a;
-        public override int GetHashCode() => HashCode.Combine(r, g, b, a);
     }
 
     public static class Mathf
