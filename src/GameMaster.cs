@@ -123,6 +123,7 @@ public class GameMaster : MonoBehaviour
         else
         {
             indice = 1;
+            cursor.transform.position = opcionesMenuPrincipal[indice].transform.position;
             opcionesMenuPrincipal[0].SetActive(false);
         }
         #endregion
@@ -251,9 +252,16 @@ public class GameMaster : MonoBehaviour
                 gameData.posicion = posicionInicialJugador;
 
                 gameData.f_Atenea = 0;
+                gameData.f_Hermes = 0;
+                gameData.f_Ares = 0;
                 gameData.f_Hefesto = 0;
                 gameData.monolitosUsados.Clear();
                 gameData.jarronesUsados.Clear();
+                gameData.bloquesMovidos.Clear();
+                gameData.murosRotos.Clear();
+                tieneAntorcha = false;
+                aceptaMision = false;
+                finDeMision = false;
             }
             #endregion
             #region Salir

@@ -28,13 +28,20 @@ public class MenuYPartidas : Partida
     public void NuevaPartidaReiniciaYCargaDemoB()
     {
         Gm.gameData.f_Atenea = 2;
+        Gm.gameData.f_Hermes = 1;
+        Gm.gameData.f_Ares = 1;
         Gm.gameData.jarronesUsados.Add("Jarron");
+        Gm.gameData.murosRotos.Add("Muro");
         Gm.gameData.posicion = new Vector3(7f, 0f);
+        Gm.tieneAntorcha = Gm.aceptaMision = Gm.finDeMision = true;
         Empezar();
         Assert.Equal("Demo B", SceneManager.GetActiveScene().name);
         Assert.Contains("animacion Panel: TransicionMenu 2", eventos);
         Assert.Contains("sonido Musica Juego", eventos);
         Assert.Equal(0, De<GodsFavors>().favorAtenea);
+        Assert.Equal(0, De<GodsFavors>().favorHermes + De<GodsFavors>().favorAres);
+        Assert.Empty(Gm.gameData.murosRotos);
+        Assert.False(Gm.tieneAntorcha || Gm.aceptaMision || Gm.finDeMision);
         Assert.Equal(0f, Jugador.transform.position.x);
         Assert.NotNull(GameObject.Find("Jarron"));
     }
