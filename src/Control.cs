@@ -39,10 +39,11 @@ public class Control : MonoBehaviour
     private float coyoteTimeRestante;
     /// <summary>
     /// Each press enqueues one entry and schedules one QuitJump 0.2 s later, so a press stays
-    /// usable for about 0.2 s; a jump that consumes the entry early makes that later QuitJump
-    /// remove a newer press instead.
+    /// usable for about 0.2 s; a jump that consumes the entry early leaves that later QuitJump
+    /// with nothing to remove.
     /// </summary>
     private Queue<string> jumpBuffer;
+    private int saltosGastados;//pulsaciones ya usadas cuyo QuitJump aun no ha llegado
 
     private Rigidbody2D rb2d;
     private Player player;
@@ -165,6 +166,7 @@ public class Control : MonoBehaviour
             {
                 saltosTotales--;
                 jumpBuffer.Dequeue();
+                saltosGastados++;
                 // After 0.12 s, if the player is still grounded, the jump counters reset, so a
                 // press that never leaves the ground is not lost.
                 Invoke("FixJumps", 0.12f);
@@ -204,6 +206,7 @@ public class Control : MonoBehaviour
             {
                 saltosTotalesHermes--;
                 jumpBuffer.Dequeue();
+                saltosGastados++;
                 Invoke("FixJumps", 0.12f);
                 estaSaltando = true;
                 tiempoRestanteDeSalto = tiempoDeHermes;
@@ -269,7 +272,11 @@ public class Control : MonoBehaviour
 
     protected void QuitJump()
     {
-        if (jumpBuffer.Count > 0)
+        if (saltosGastados > 0)
+        {
+            saltosGastados--;
+        }
+        else if (jumpBuffer.Count > 0)
         {
             jumpBuffer.Dequeue();
         }
