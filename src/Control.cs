@@ -233,7 +233,7 @@ public class Control : MonoBehaviour
             }
         }
     }
-    public void Rebote(Vector3 player, Vector3 hit)
+    public void Rebote(Vector3 jugador, Vector3 hit)
     {
         Vector2 rechazoIzquierda = new Vector2(velocidadRebote.x, velocidadRebote.y);
         Vector2 rechazoDerecha = new Vector2(-velocidadRebote.x, velocidadRebote.y);
@@ -242,13 +242,13 @@ public class Control : MonoBehaviour
 
         // The sprite turns to face the hit source and is pushed away from it; equal x gives no
         // push, only the zeroed velocity.
-        if (player.x > hit.x)
+        if (jugador.x > hit.x)
         {
             transform.localScale = new Vector3(-1f, 1f, 1f);
             //velocidad negativa hacia la izquierda por rebote del lado derecho
             rb2d.AddForce(rechazoIzquierda, ForceMode2D.Impulse);
 
-        } else if (player.x < hit.x)
+        } else if (jugador.x < hit.x)
         {
             transform.localScale = new Vector3(1f, 1f, 1f);
             //velocidad positiva hacia la derecha por rebote del lado izquierdo
